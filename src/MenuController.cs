@@ -221,6 +221,7 @@ public class MenuController : MonoBehaviour
 
 	public void ShowVideoRewarded()
 	{
+		Ads.GetInstance().ShowVideoFirst();
 	}
 
 	/////////////////////////////////////////SETTING PANEL BUTTONS/////////////////////////////////////////
