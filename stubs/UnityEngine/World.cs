@@ -136,13 +136,13 @@ namespace UnityEngine
             {
                 fixedLeft -= FixedStep;
                 Time.fixedTime += FixedStep;
-                Time.time = (float) Time.fixedTime;
+                Time.now = Time.fixedTime;
                 Time.deltaTime = FixedStep;
                 Broadcast("FixedUpdate");
                 Physics.Step(FixedStep);
             }
             Time.frameTime += scaled;
-            Time.time = (float) Time.frameTime;
+            Time.now = Time.frameTime;
             Time.deltaTime = scaled;
             StartPending();
             Broadcast("Update");
@@ -206,14 +206,14 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add((owner, method, Time.time + delay));
+            invokes.Add((owner, method, Time.now + delay));
         }
 
         internal static void Destroy(Object target, float delay)
         {
             if (target is not null)
             {
-                destroys.Add((target, Time.time + delay));
+                destroys.Add((target, Time.now + delay));
             }
         }
 
@@ -335,11 +335,12 @@ namespace UnityEngine
         internal static double frameTime;
         internal static double fixedTime;
         internal static double levelLoadTime;
+        internal static double now;
 
-        public static float time { get; internal set; }
+        public static float time => (float) now;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float timeSinceLevelLoad => (float) (time - levelLoadTime);
+        public static float timeSinceLevelLoad => (float) (now - levelLoadTime);
     }
 
     public static class Application
