@@ -8,17 +8,6 @@ using Xunit;
 /// </summary>
 public class ArenaTests
 {
-    /// <summary>
-    /// A round against one AI car on the open arena, running.
-    /// </summary>
-    private static Game Duel(params (string key, int value)[] prefs)
-    {
-        var game = new Game(prefs.Concat(new[] { ("Mode", 1), ("Enemy", 2) }).ToArray());
-        game.Load("DayTime");
-        game.Run("StartGame");
-        return game;
-    }
-
     private static float Heading(GameObject go) => go.transform.rotation.eulerAngles.y;
 
     [Fact]
@@ -75,7 +64,7 @@ public class ArenaTests
     [Fact]
     public void ButtonsAndTiltDriveThePlayerAndImmobiliserRightsIt()
     {
-        var game = Duel();
+        var game = Game.Duel();
         var player = Game.Player;
         game.Run("MoveForwardOn", "wait 0.5");
         Assert.True(player.transform.position.z < 18 - 3);
@@ -103,7 +92,7 @@ public class ArenaTests
         game.Run("ResetTheCarOff");
         Assert.False(Game.Shown("resetCarButton"));
 
-        game = Duel(("Control", 1));
+        game = Game.Duel(("Control", 1));
         game.Run("tilt 0.5", "MoveForwardOn", "MoveLeftOn", "wait 0.5");
         Assert.True(Heading(Game.Player) > 185);
     }
@@ -111,7 +100,7 @@ public class ArenaTests
     [Fact]
     public void NitroPushesTheCarAndDrainsTheTankWhichAnAdOrAPackRefills()
     {
-        var game = Duel();
+        var game = Game.Duel();
         var controller = Game.Script<GameController>();
         game.Run("NitroOn", "wait 1");
         Assert.Equal(4, controller.nitroTime, 1);
@@ -165,7 +154,7 @@ public class ArenaTests
     [Fact]
     public void CrashesDamageTheCarsAndAWreckedAiCarLeavesAWreck()
     {
-        var game = Duel();
+        var game = Game.Duel();
         var car = Game.Cars[0];
         var health = car.GetComponent<CarHealth>();
         game.Run("MoveForwardOn", "wait 3");
@@ -186,7 +175,7 @@ public class ArenaTests
     [Fact]
     public void WinningPaysTheFirstPrizeAndCountsTheWin()
     {
-        var game = Duel(("Coin", 500), ("1st", 3000), ("Wins", 1));
+        var game = Game.Duel(("Coin", 500), ("1st", 3000), ("Wins", 1));
         Game.Cars[0].GetComponent<CarHealth>().carHealth = 0;
         game.Run("wait 1");
         Assert.True(Game.Shown("winPanel"));
@@ -233,7 +222,7 @@ public class ArenaTests
         Assert.True(Game.Shown("gameOverPanel"));
         Assert.Equal(0, Time.timeScale);
 
-        game = Duel();
+        game = Game.Duel();
         Game.Player.GetComponent<CarHealth>().carHealth = 0;
         game.Run("wait 0.04");
         Assert.False(Game.Shown("lastChancePanel"));
@@ -262,7 +251,7 @@ public class ArenaTests
     [Fact]
     public void RestartAndBackToMenuShowTheAdUnlessBought()
     {
-        var game = Duel();
+        var game = Game.Duel();
         var log = game.Run("RestartMap");
         Assert.Contains("Ad: banner at BOTTOM_CENTER", log);
         Assert.Contains("Ad: interstitial", log);
@@ -274,7 +263,7 @@ public class ArenaTests
         Assert.Equal("Menu", World.LoadedScene);
         Assert.Equal(1, Time.timeScale);
 
-        game = Duel();
+        game = Game.Duel();
         SIS.DBManager.SetPurchased("no_ads");
         Assert.DoesNotContain("Ad:", game.Run("RestartMap", "BackToMenu"));
         Assert.Equal("Menu", World.LoadedScene);
@@ -283,7 +272,7 @@ public class ArenaTests
     [Fact]
     public void PacksDropAtThePackSpawns()
     {
-        var game = Duel();
+        var game = Game.Duel();
         Game.Script<ItemSpawnManager>().intensity = 0;
         GameObject pack;
         while ((pack = GameObject.FindGameObjectWithTag("Pack")) == null)
@@ -300,7 +289,7 @@ public class ArenaTests
     [Fact]
     public void AchievementTextIsClearedTwoSecondsLater()
     {
-        var game = Duel();
+        var game = Game.Duel();
         Game.Object("achievementText").GetComponent<UnityEngine.UI.Text>().text = "5 wins!";
         game.Run("InvokeAchievementOff", "wait 1.9");
         Assert.Equal("5 wins!", Game.Text("achievementText"));

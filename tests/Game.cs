@@ -68,6 +68,33 @@ internal sealed class Game
         return log.ToString().Substring(start);
     }
 
+    /// <summary>
+    /// A running round against one AI car on the open arena.
+    /// </summary>
+    public static Game Duel(params (string key, int value)[] prefs)
+    {
+        var game = new Game(prefs.Concat(new[] { ("Mode", 1), ("Enemy", 2) }).ToArray());
+        game.Load("DayTime");
+        game.Run("StartGame");
+        return game;
+    }
+
+    /// <summary>
+    /// Presses the arrow until the selector shows the wanted entry (Map0..7, Mode0..1, Diff0..2).
+    /// </summary>
+    public void Select(string prefix, int count, int wanted, string arrow)
+    {
+        while (Shown(prefix, count) != wanted)
+        {
+            Run(arrow);
+        }
+    }
+
+    /// <summary>
+    /// Which of the selector's entries is shown.
+    /// </summary>
+    public static int Shown(string prefix, int count) => Enumerable.Range(0, count).Single(i => Shown(prefix + i));
+
     public static GameObject Object(string name) => World.Objects.First(go => go.name == name);
 
     public static bool Shown(string name) => Object(name).activeInHierarchy;

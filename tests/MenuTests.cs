@@ -8,8 +8,6 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
-    private static int ShownIndex(string prefix, int count) => Enumerable.Range(0, count).Single(i => Game.Shown(prefix + i));
-
     [Fact]
     public void StartShowsCoinsTitleInstructionsLockedBossAndReportsWinsWhenSignedIn()
     {
@@ -114,18 +112,18 @@ public class MenuTests
         game.Load("Menu");
         game.Run("ToGameModes");
         Assert.True(Game.Shown("gameModesPanel"));
-        Assert.InRange(ShownIndex("Map", 8), 0, 1);
-        var mode = ShownIndex("Mode", 2);
-        var diff = ShownIndex("Diff", 3);
+        Assert.InRange(Game.Shown("Map", 8), 0, 1);
+        var mode = Game.Shown("Mode", 2);
+        var diff = Game.Shown("Diff", 3);
         var first = Game.Text("firstprizeText");
 
         game.Run("NextMode");
-        Assert.Equal((mode + 1) % 2, ShownIndex("Mode", 2));
+        Assert.Equal((mode + 1) % 2, Game.Shown("Mode", 2));
         Assert.NotEqual(first, Game.Text("firstprizeText"));
         game.Run("PrevMode", "PrevDiff");
-        Assert.Equal((diff + 2) % 3, ShownIndex("Diff", 3));
+        Assert.Equal((diff + 2) % 3, Game.Shown("Diff", 3));
         game.Run("NextDiff");
-        Assert.Equal(diff, ShownIndex("Diff", 3));
+        Assert.Equal(diff, Game.Shown("Diff", 3));
         Assert.Equal(first, Game.Text("firstprizeText"));
 
         game.Run("PrevMap", "PrevMap", "PrevMap");
@@ -138,10 +136,7 @@ public class MenuTests
         var game = new Game(("Coin", 5000));
         game.Load("Menu");
         game.Run("ToGameModes");
-        while (ShownIndex("Map", 8) != 2)
-        {
-            game.Run("NextMap");
-        }
+        game.Select("Map", 8, 2, "NextMap");
         var lockButton = Game.Object("Map2").transform.FindChild("Lock").gameObject;
         Assert.True(lockButton.activeInHierarchy);
         Assert.False(Game.Object("playButton").GetComponent<Button>().interactable);
@@ -166,12 +161,9 @@ public class MenuTests
         var game = new Game(("UnlockedMaps", 8), ("FrontArmor", 2));
         game.Load("Menu");
         game.Run("ToGameModes");
-        while (ShownIndex("Map", 8) != 1)
-        {
-            game.Run("NextMap");
-        }
-        var mode = ShownIndex("Mode", 2);
-        var diff = ShownIndex("Diff", 3);
+        game.Select("Map", 8, 1, "NextMap");
+        var mode = Game.Shown("Mode", 2);
+        var diff = Game.Shown("Diff", 3);
         var first = int.Parse(Game.Text("firstprizeText"));
         var log = game.Run("Play");
         Assert.Equal("DayTime", World.LoadedScene);
@@ -185,10 +177,7 @@ public class MenuTests
         SIS.DBManager.SetPurchased("no_ads");
         game.Load("Menu");
         game.Run("ToGameModes");
-        while (ShownIndex("Map", 8) != 5)
-        {
-            game.Run("NextMap");
-        }
+        game.Select("Map", 8, 5, "NextMap");
         log = game.Run("Play");
         Assert.Equal("NightTime", World.LoadedScene);
         Assert.DoesNotContain("Ad:", log);

@@ -8,16 +8,12 @@ using Xunit;
 /// </summary>
 public class RuleTests
 {
-    private static int ShownIndex(string prefix, int count) => Enumerable.Range(0, count).Single(i => Game.Shown(prefix + i));
-
     /// <summary>
     /// A running round against one AI car whose own driving is switched off.
     /// </summary>
-    private static Game Duel(params (string key, int value)[] prefs)
+    private static Game Duel()
     {
-        var game = new Game(prefs.Concat(new[] { ("Mode", 1), ("Enemy", 2) }).ToArray());
-        game.Load("DayTime");
-        game.Run("StartGame");
+        var game = Game.Duel();
         Game.Cars[0].GetComponent<AiCarInput>().isActive = false;
         return game;
     }
@@ -89,14 +85,8 @@ public class RuleTests
                      (0, 0, new[] { "2250", "1500", "1050", "450" })
                  })
         {
-            while (ShownIndex("Mode", 2) != mode)
-            {
-                game.Run("NextMode");
-            }
-            while (ShownIndex("Diff", 3) != diff)
-            {
-                game.Run("PrevDiff");
-            }
+            game.Select("Mode", 2, mode, "NextMode");
+            game.Select("Diff", 3, diff, "PrevDiff");
             Assert.Equal(prizes, new[] { "firstprizeText", "secondprizeText", "thirdprizeText", "elseprizeText" }.Select(Game.Text));
         }
         game.Run("Play");
@@ -109,10 +99,7 @@ public class RuleTests
         var game = new Game(("Coin", 10000));
         game.Load("Menu");
         game.Run("ToGameModes");
-        while (ShownIndex("Map", 8) != 0)
-        {
-            game.Run("NextMap");
-        }
+        game.Select("Map", 8, 0, "NextMap");
         void Check(int unlocked)
         {
             for (var map = 0; map < 8; map++)
@@ -129,21 +116,15 @@ public class RuleTests
         }
         Check(2);
         game.Run("PrevMap");
-        Assert.Equal(7, ShownIndex("Map", 8));
+        Assert.Equal(7, Game.Shown("Map", 8));
         game.Run("PrevMap", "PrevMap", "PrevMap", "PrevMap", "PrevMap");
         game.Run("BuyMap 2500", "YesForMapBuy");
-        while (ShownIndex("Map", 8) != 0)
-        {
-            game.Run("NextMap");
-        }
+        game.Select("Map", 8, 0, "NextMap");
         Check(3);
 
         game.Load("Menu");
         game.Run("ToGameModes");
-        while (ShownIndex("Map", 8) != 0)
-        {
-            game.Run("NextMap");
-        }
+        game.Select("Map", 8, 0, "NextMap");
         Check(3);
     }
 
@@ -242,6 +223,21 @@ public class RuleTests
         Assert.InRange(car.transform.position.z, 10, 18);
         Assert.InRange(car.transform.position.x, -5, 0);
         Assert.InRange(Time.timeSinceLevelLoad, 5, 5.2f);
+    }
+
+    [Fact]
+    public void EdgeTriggersMakeACarPickANewTargetAndTheCenterMarksTheCarsInIt()
+    {
+        var game = Duel();
+        var ai = Game.Cars[0].GetComponent<CarAi>();
+        Place(Game.Cars[0], 0, 1, 0, 0);
+        game.Run("wait 0.02");
+        Assert.True(ai.centerPos);
+        Assert.Same(Game.Object("Center"), Game.Field(ai, "enemy"));
+        Place(Game.Cars[0], Game.Object("EdgeTrigger2").transform.position.x, Game.Object("EdgeTrigger2").transform.position.z, 0, 0);
+        game.Run("wait 0.02");
+        Assert.False(ai.centerPos);
+        Assert.Same(Game.Player, Game.Field(ai, "enemy"));
     }
 
     [Fact]

@@ -24,7 +24,9 @@ namespace EVP
             var body = GetComponent<Rigidbody>();
             var dt = Time.deltaTime;
             var speed = Vector3.Dot(body.velocity, transform.forward);
-            var grip = Mathf.Clamp(System.Math.Abs(speed) / 4f, 0f, 1f) * System.Math.Sign(speed);
+            // Wheels under throttle turn the car even against a wall.
+            var motion = speed + Mathf.Clamp(throttleInput, -1f, 1f) * 2f;
+            var grip = Mathf.Clamp(System.Math.Abs(motion) / 4f, 0f, 1f) * System.Math.Sign(motion);
             transform.rotation = Quaternion.AngleAxis(Mathf.Clamp(steerInput, -1f, 1f) * TurnRate * grip * dt, Vector3.up) *
                                  transform.rotation;
             speed += Mathf.Clamp(throttleInput, -1f, 1f) * maxDriveForce / body.mass * dt;
