@@ -101,7 +101,7 @@ public class Host
     /// The project's own scripts, whose public methods the scene's buttons call.
     /// </summary>
     private static bool IsScript(Type type) =>
-        type.Assembly == typeof(MenuManager).Assembly && typeof(MonoBehaviour).IsAssignableFrom(type) &&
+        type.Assembly == typeof(MenuManager).Assembly && type.IsSubclassOf(typeof(MonoBehaviour)) &&
         type != typeof(VehicleController);
 
     private bool CallScripts(string name, string argument)
@@ -173,7 +173,8 @@ public class Host
             var body = go.GetComponent<Rigidbody>();
             if (body != null)
             {
-                line += " speed " + body.velocity.magnitude.ToString("0.0", CultureInfo.InvariantCulture);
+                line += " velocity " + body.velocity + " speed " +
+                        body.velocity.magnitude.ToString("0.0", CultureInfo.InvariantCulture);
             }
             foreach (var script in Scripts(go))
             {
