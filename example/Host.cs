@@ -188,7 +188,7 @@ public class Host
     }
 
     private static IEnumerable<GameObject> Find(string name) =>
-        World.Objects.Where(go => go != null && (go.name == name || go.tag == name || Path(go) == name));
+        World.Objects.Where(go => go.name == name || go.tag == name || Path(go) == name);
 
     private static IEnumerable<MonoBehaviour> Scripts(GameObject go) =>
         go.GetComponents<MonoBehaviour>().Where(script => IsScript(script.GetType()));

@@ -110,7 +110,6 @@ public static class Scenes
         var game = Make("GameController", Vector3.zero).AddComponent<GameController>();
         game.carsPrefab = Enumerable.Range(0, 6).Select(i => Enemy("Car" + i, 1200, 60000)).ToArray();
         game.bosses = Enumerable.Range(0, 4).Select(i => Enemy("Boss" + i, 2000, 110000)).ToArray();
-        game.cars = new GameObject[0];
         Set(game, "carSpawns", Ring("Spawn", 12f, 0f));
         Set(game, "carSpawnsOpened", Ring("OpenSpawn", 18f, 0f));
         AddParts(game, player);
@@ -146,17 +145,16 @@ public static class Scenes
             return World.MakePrefab(pack);
         }).ToArray();
         spawner.packSpawns = Ring("PackSpawn", 8f, 4f).Select(s => s.transform).ToArray();
-        game.packs = spawner.packs;
-        game.packSpawns = spawner.packSpawns;
         Fill(game);
     }
 
     /// <summary>
-    /// The second menu, for MenuController, with its panels and settings panel.
+    /// The second menu, for MenuController, with its panels and settings panel; its music plays on
+    /// awake.
     /// </summary>
     private static void BuildMenuController()
     {
-        MakeCamera(new Vector3(0, 2, -7));
+        MakeCamera(new Vector3(0, 2, -7)).GetComponent<AudioSource>().Play();
         var controller = Make("MenuController", Vector3.zero).AddComponent<MenuController>();
         Fill(controller);
         controller.settingsPanel.qualitySlider.maxValue = 4;

@@ -6,18 +6,13 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
         Escape,
         N
     }
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Moved
     }
 
     public struct Touch

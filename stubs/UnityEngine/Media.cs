@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (not Unity's code): camera, sound, particles, materials, settings
-// and the console, each keeping the state the game's scripts set and read.
+// Stand-in for the Unity engine (not Unity's code): camera, sound, particles, materials, sprites,
+// QualitySettings, PlayerPrefs and the console, each keeping the state the game's scripts set and
+// read.
 using System;
 using System.Collections.Generic;
 
@@ -73,27 +74,20 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        private static readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public static int GetInt(string key) => GetInt(key, 0);
 
         public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out var value) ? value : defaultValue;
 
-        public static void SetInt(string key, int value)
-        {
-            floats.Remove(key);
-            ints[key] = value;
-        }
+        public static void SetInt(string key, int value) => ints[key] = value;
 
-        public static float GetFloat(string key, float defaultValue) =>
-            floats.TryGetValue(key, out var value) ? value : defaultValue;
+        /// <summary>
+        /// No float is ever stored, so the default comes back.
+        /// </summary>
+        public static float GetFloat(string key, float defaultValue) => defaultValue;
 
-        public static bool HasKey(string key) => ints.ContainsKey(key) || floats.ContainsKey(key);
+        public static bool HasKey(string key) => ints.ContainsKey(key);
 
-        public static void DeleteAll()
-        {
-            ints.Clear();
-            floats.Clear();
-        }
+        public static void DeleteAll() => ints.Clear();
     }
 }

@@ -10,13 +10,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        private string objectName;
 
-        public virtual string name
-        {
-            get => objectName;
-            set => objectName = value;
-        }
+        public string name { get; set; }
 
         /// <summary>
         /// A destroyed object equals null, as in Unity.
@@ -37,12 +32,6 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
 
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            var root = RootOf(original);
-            return Instantiate(original, root.transform.position, root.transform.rotation);
-        }
 
         /// <summary>
         /// Copies the whole object with its children and components into the loaded scene; fields
@@ -192,18 +181,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
-
-        public override string name
-        {
-            get => gameObject.name;
-            set => gameObject.name = value;
-        }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }

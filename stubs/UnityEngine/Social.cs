@@ -1,5 +1,7 @@
 // Stand-in for the sign-in service behind Unity's Social API (not Unity's or the service's code):
-// the local player signs in at once, and what is reported is kept and printed.
+// the local player signs in at once, and what is reported is kept and printed. Also the empty
+// UnityEngine.Purchasing and UnityEngine.Advertisements namespaces, for Unity's in-app purchase
+// and ads packages.
 using System;
 using System.Collections.Generic;
 
@@ -19,14 +21,14 @@ namespace UnityEngine
 
     public static class Social
     {
-        private static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
+        private static readonly HashSet<string> achievements = new HashSet<string>();
         private static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
         public static LocalUser localUser { get; } = new LocalUser();
 
         public static void ReportProgress(string achievementID, double percent, Action<bool> callback)
         {
-            progress[achievementID] = percent;
+            achievements.Add(achievementID);
             Console.WriteLine("Achievement " + achievementID + ": " + percent + "%");
             callback(true);
         }
@@ -40,7 +42,7 @@ namespace UnityEngine
 
         public static void ShowAchievementsUI()
         {
-            Console.WriteLine("Achievements: " + (progress.Count == 0 ? "none" : string.Join(", ", progress.Keys)));
+            Console.WriteLine("Achievements: " + (achievements.Count == 0 ? "none" : string.Join(", ", achievements)));
         }
 
         public static void ShowLeaderboardUI()

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine (not Unity's code): the loaded scene and the frame loop. The host
-// registers a builder for each scene, loads the first one and drives the frames; scripts get
-// Awake, Start, Update, FixedUpdate, Invoke and the physics messages by name, as in Unity.
+// Stand-in for the Unity engine (not Unity's code): the loaded scene and the frame loop, with Time,
+// Application and SceneManager. The host registers a builder for each scene, loads the first one
+// and drives the frames; scripts get Awake, Start, Update, FixedUpdate, Invoke and the physics
+// messages by name, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -185,7 +186,7 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<GameObject> ActiveObjects() =>
-            scene.Where(go => !go.destroyed && go.activeInHierarchy);
+            scene.Where(go => go.activeInHierarchy);
 
         internal static void Register(GameObject go)
         {
@@ -222,22 +223,19 @@ namespace UnityEngine
         /// </summary>
         internal static void Send(GameObject go, string method, object argument)
         {
-            if (go.destroyed || !go.inScene || !go.activeInHierarchy)
+            if (!go.activeInHierarchy)
             {
                 return;
             }
             foreach (var behaviour in go.components.OfType<MonoBehaviour>().ToList())
             {
-                if (!behaviour.destroyed)
-                {
-                    Call(behaviour, method, argument);
-                }
+                Call(behaviour, method, argument);
             }
         }
 
         private static void Wake(GameObject go)
         {
-            if (!go.activeInHierarchy || go.destroyed)
+            if (!go.activeInHierarchy)
             {
                 return;
             }
@@ -262,7 +260,7 @@ namespace UnityEngine
         {
             foreach (var behaviour in Behaviours())
             {
-                if (behaviour.awoken && !behaviour.started && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
+                if (behaviour.awoken && !behaviour.started && behaviour.gameObject.activeInHierarchy)
                 {
                     behaviour.started = true;
                     Call(behaviour, "Start");
@@ -274,8 +272,7 @@ namespace UnityEngine
         {
             foreach (var behaviour in Behaviours())
             {
-                if (behaviour.started && !behaviour.destroyed && !behaviour.gameObject.destroyed &&
-                    behaviour.gameObject.activeInHierarchy)
+                if (behaviour.started && behaviour.gameObject.activeInHierarchy)
                 {
                     Call(behaviour, method);
                 }
