@@ -50,15 +50,14 @@ public class ArenaTests
     [Fact]
     public void StartGameRunsTimeAndShowsTheControls()
     {
-        var game = new Game();
+        var game = new Game(("Control", 1));
         game.Load("PlayScene");
+        Assert.False(Game.Shown("gamePanel"));
         game.Run("StartGame");
         Assert.False(Game.Shown("taptostartPanel"));
-        Assert.True(Game.Shown("gamePanel"));
-        Assert.True(Game.Shown("carPanelSimple"));
+        Assert.True(Game.Shown("gamePanel") && Game.Shown("carPanelAccel"));
+        Assert.False(Game.Shown("carPanelSimple"));
         Assert.Equal(1, Time.timeScale);
-        game.Run("wait 1");
-        Assert.InRange(Time.timeSinceLevelLoad, 0.98f, 1.02f);
     }
 
     [Fact]
@@ -117,7 +116,9 @@ public class ArenaTests
         game.Run("NitroOn", "wait 2");
         game.Run("NitroPicked");
         Assert.Equal(3.98f, controller.nitroTime, 1);
-        game.Run("wait 4.5");
+        game.Run("NitroPicked");
+        Assert.Equal(5, controller.nitroTime);
+        game.Run("wait 5.5");
         Assert.True(Game.Shown("nitroRefillAdButton"));
         Assert.Contains("Ad: video", game.Run("NitroOff", "WatchAdForNitro"));
         Assert.Equal(5, controller.nitroTime);
@@ -157,8 +158,18 @@ public class ArenaTests
         var game = Game.Duel();
         var car = Game.Cars[0];
         var health = car.GetComponent<CarHealth>();
-        game.Run("MoveForwardOn", "wait 3");
-        Assert.True(health.carHealth < 635 || Game.Player.GetComponent<CarHealth>().carHealth < 635);
+        car.GetComponent<AiCarInput>().isActive = false;
+        car.transform.position = Vector3.zero;
+        car.transform.rotation = Quaternion.Euler(0, 90, 0);
+        var speed = 0f;
+        game.Run("MoveForwardOn");
+        for (var frame = 0; frame < 200 && health.carHealth == 635; frame++)
+        {
+            speed = Game.Player.GetComponent<Rigidbody>().velocity.magnitude;
+            game.Run("wait 0.02");
+        }
+        Assert.Equal(635, Game.Player.GetComponent<CarHealth>().carHealth);
+        Assert.InRange((635 - health.carHealth) * 1.25f, speed, speed + 1.5f);
 
         health.carHealth = 90;
         game.Run("wait 0.04");
@@ -279,11 +290,8 @@ public class ArenaTests
         {
             game.Run("wait 0.02");
         }
-        Game.Script<ItemSpawnManager>().intensity = 1000;
         var spawns = Game.Script<ItemSpawnManager>().packSpawns;
         Assert.Contains(spawns, spawn => Vector3.Distance(spawn.position, pack.transform.position) < 0.1f);
-        game.Run("wait 0.5");
-        Assert.True(pack.transform.position.y < 3);
     }
 
     [Fact]

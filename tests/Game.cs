@@ -39,6 +39,8 @@ internal sealed class Game
         Input.Touches.Clear();
         Input.acceleration = Vector3.zero;
         World.Errors.Clear();
+        // Each run starts signed out, as on a first start.
+        typeof(LocalUser).GetProperty("authenticated").SetValue(Social.localUser, false);
         Console.SetOut(log);
         Scenes.Register();
         host = new Host(log);

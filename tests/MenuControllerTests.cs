@@ -20,7 +20,6 @@ public class MenuControllerTests
         Assert.Equal(0, AudioListener.volume);
         Assert.False(Settings.musicOn.isOn);
         Assert.True(Camera.main.GetComponent<AudioSource>().mute);
-        Assert.False(Settings.simpleControl.isOn);
         Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
         Assert.True(Game.Shown("mainPanel"));
     }
@@ -95,7 +94,7 @@ public class MenuControllerTests
         game.Run("set musicOn on", "EnableMusicButton");
         Assert.False(Camera.main.GetComponent<AudioSource>().mute);
 
-        game.Run("set tiltControl on", "SetTiltControl");
+        game.Run("set simpleControl on", "set tiltControl on", "SetTiltControl");
         Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
         Assert.False(Settings.simpleControl.isOn);
         game.Run("set simpleControl on", "SetSimpleButtonControl");

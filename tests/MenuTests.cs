@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,7 +8,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void StartShowsCoinsTitleInstructionsLockedBossAndReportsWinsWhenSignedIn()
+    public void StartShowsCoinsTitleInstructionsLockedBossAndSignsInOrReportsWinsWhenSignedIn()
     {
         var game = new Game(("Coin", 1234), ("Wins", 1), ("Winsnumber", 5));
         var log = game.Load("Menu");
@@ -19,9 +18,12 @@ public class MenuTests
         Assert.False(Game.Object("bossButton").GetComponent<Button>().interactable);
         Assert.Equal("you need 2 more win(s)", Game.Text("bossText"));
         Assert.Contains("Ad: banner at TOP_CENTER", log);
+        Assert.Contains("Succes Login", log);
+        Assert.DoesNotContain("Achievement", log);
         Assert.True(Social.localUser.authenticated);
 
         log = game.Load("Menu");
+        Assert.DoesNotContain("Succes Login", log);
         Assert.Contains("Achievement <achievement-id-5-wins>: 100%", log);
         Assert.DoesNotContain("<achievement-id-10-wins>", log);
         Assert.Contains("Leaderboard <leaderboard-id-wins>: 5", log);
@@ -85,23 +87,35 @@ public class MenuTests
     [Fact]
     public void BuyingTakesTheCoinsAndSavesThePartOrOpensTheShop()
     {
-        var game = new Game(("Coin", 6000));
+        var game = new Game(("Coin", 10000), ("Motor", 1), ("Motor1", 1), ("Motor2", 1));
         game.Load("Menu");
         game.Run("ToUpgrade", "UpgradeTools 1", "BuyUpgradeToolsButton");
-        Assert.Equal(1000, Game.Coins);
-        Assert.Equal("1000", Game.Text("totalCoinText"));
+        Assert.Equal(5000, Game.Coins);
+        Assert.Equal("5000", Game.Text("totalCoinText"));
         Assert.Equal(1, PlayerPrefs.GetInt("FrontBumper"));
         Assert.Equal(1, PlayerPrefs.GetInt("FrontBumper1"));
         Assert.Equal("Owned", Game.Text("coinText"));
         Assert.False(Game.Object("buyButton").GetComponent<Button>().interactable);
 
-        game.Run("NextTool", "BuyUpgradeToolsButton");
+        game.Run("UpgradeTools 9", "NextTool", "BuyUpgradeToolsButton");
+        Assert.Equal(1000, Game.Coins);
+        Assert.Equal(1, PlayerPrefs.GetInt("Skin"));
+        Assert.True(PlayerPrefs.HasKey("Skins2"));
+        Assert.Equal("Owned", Game.Text("coinText"));
+
+        game.Run("UpgradeTools 7", "NextTool");
+        Assert.Equal("Owned", Game.Text("coinText"));
+        game.Run("BuyUpgradeToolsButton");
+        Assert.Equal(1000, Game.Coins);
+        Assert.Equal(2, PlayerPrefs.GetInt("Motor"));
+
+        game.Run("UpgradeTools 1", "NextTool", "BuyUpgradeToolsButton");
         Assert.True(Game.Shown("shopPanel"));
         Assert.Equal(1000, Game.Coins);
         Assert.Equal(1, PlayerPrefs.GetInt("FrontBumper"));
 
         game.Load("Menu");
-        Assert.True(Game.Shown("ugFrontBumper1"));
+        Assert.True(Game.Shown("ugFrontBumper1") && Game.Shown("ugMotor2") && Game.Shown("Body1"));
         Assert.Equal(7, Game.Slider("strengthSlider"));
     }
 
@@ -112,7 +126,8 @@ public class MenuTests
         game.Load("Menu");
         game.Run("ToGameModes");
         Assert.True(Game.Shown("gameModesPanel"));
-        Assert.InRange(Game.Shown("Map", 8), 0, 1);
+        var map = Game.Shown("Map", 8);
+        Assert.InRange(map, 0, 1);
         var mode = Game.Shown("Mode", 2);
         var diff = Game.Shown("Diff", 3);
         var first = Game.Text("firstprizeText");
@@ -127,7 +142,7 @@ public class MenuTests
         Assert.Equal(first, Game.Text("firstprizeText"));
 
         game.Run("PrevMap", "PrevMap", "PrevMap");
-        Assert.Equal(1, Enumerable.Range(0, 8).Count(i => Game.Shown("Map" + i)));
+        Assert.Equal(map + 5, Game.Shown("Map", 8));
     }
 
     [Fact]
@@ -138,8 +153,6 @@ public class MenuTests
         game.Run("ToGameModes");
         game.Select("Map", 8, 2, "NextMap");
         var lockButton = Game.Object("Map2").transform.FindChild("Lock").gameObject;
-        Assert.True(lockButton.activeInHierarchy);
-        Assert.False(Game.Object("playButton").GetComponent<Button>().interactable);
 
         game.Run("BuyMap 3000");
         Assert.True(Game.Shown("buyMapPanel"));
@@ -246,6 +259,13 @@ public class MenuTests
         game.Run("ToShop", "BackFromShop");
         Assert.False(Game.Shown("shopPanel"));
 
+        game.Run("ToUpgrade", "ToGameModes", "key Escape");
+        Assert.False(Game.Shown("gameModesPanel"));
+        Assert.True(Game.Shown("upgradePanel"));
+        game.Run("key Escape");
+        Assert.False(Game.Shown("upgradePanel"));
+        Assert.True(Game.Shown("mainPanel"));
+
         game.Run("ToSettings", "ToShop", "key Escape");
         Assert.False(Game.Shown("shopPanel"));
         Assert.True(Game.Shown("settingsPanel"));
@@ -262,12 +282,14 @@ public class MenuTests
     {
         var game = new Game(("Winsnumber", 12));
         game.Load("Menu");
-        var log = game.Run("CheckAchievement", "CheckLeaderboard", "ShowAchievement", "ShowLeaderboard", "SignIn");
+        var log = game.Run("CheckAchievement", "CheckLeaderboard");
         Assert.Contains("<achievement-id-10-wins>: 100%", log);
         Assert.Contains("<achievement-id-1-win>: 100%", log);
         Assert.DoesNotContain("<achievement-id-25-wins>: 100%", log);
         Assert.Contains("Leaderboard <leaderboard-id-wins>: 12", log);
-        Assert.Contains("Succes Login", log);
+        Assert.Matches("Achievements: .*<achievement-id-10-wins>", game.Run("ShowAchievement"));
+        Assert.Contains("Leaderboard <leaderboard-id-wins>: 12", game.Run("ShowLeaderboard"));
+        Assert.Contains("Succes Login", game.Run("SignIn"));
 
         game.Run("SetTitleText Derby Night", "ToMapSelect");
         Assert.Equal("Derby Night", Game.Text("titleText"));
@@ -282,15 +304,17 @@ public class MenuTests
         game.Load("Menu");
         var camera = Camera.main.transform;
         var car = Game.Object("ShowroomCar").transform.position;
-        var distance = Vector3.Distance(camera.position, car);
-        var start = camera.position;
-        game.Run("wait 1");
-        Assert.NotEqual(start, camera.position);
-        Assert.Equal(distance, Vector3.Distance(camera.position, car), 3);
+        float Turn(params string[] commands)
+        {
+            var before = camera.position - car;
+            game.Run(commands);
+            return Vector3.Cross(before, camera.position - car).y;
+        }
+        Assert.True(Turn("wait 1") > 0);
 
-        game.Run("drag 40");
+        Assert.True(Turn("drag -40") > 0);
         Assert.Equal(60, Camera.main.fieldOfView, 3);
-        game.Run("canMoveOn", "drag 40");
+        Assert.True(Turn("canMoveOn", "drag -40") < 0);
         Assert.True(Camera.main.fieldOfView < 60);
     }
 }

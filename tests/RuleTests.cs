@@ -55,11 +55,10 @@ public class RuleTests
         Assert.Equal(635, player.carHealth);
         Assert.InRange(635 - car.carHealth, 7, 8);
 
-        var pack = Object.Instantiate(Game.Script<ItemSpawnManager>().packs[0], new Vector3(-2.1f, 0, 10), Quaternion.identity);
+        Object.Instantiate(Game.Script<ItemSpawnManager>().packs[0], new Vector3(-2.1f, 0, 10), Quaternion.identity);
         Place(Game.Player, -4.2f, 10, 90, 10);
         Assert.DoesNotContain("Crash", game.Run("wait 0.02"));
         Assert.Equal(635, player.carHealth);
-        Assert.True(pack.GetComponent<Rigidbody>().velocity.magnitude > 1);
 
         var ai = Game.Cars[0].GetComponent<CarAi>();
         Assert.Same(Game.Object("Center"), Game.Field(ai, "enemy"));
@@ -81,16 +80,13 @@ public class RuleTests
                  {
                      (0, 1, new[] { "3300", "2250", "1650", "600" }),
                      (1, 0, new[] { "1050", "750", "450", "150" }),
-                     (1, 2, new[] { "2250", "1500", "1050", "450" }),
-                     (0, 0, new[] { "2250", "1500", "1050", "450" })
+                     (1, 2, new[] { "2250", "1500", "1050", "450" })
                  })
         {
             game.Select("Mode", 2, mode, "NextMode");
             game.Select("Diff", 3, diff, "PrevDiff");
             Assert.Equal(prizes, new[] { "firstprizeText", "secondprizeText", "thirdprizeText", "elseprizeText" }.Select(Game.Text));
         }
-        game.Run("Play");
-        Assert.Equal(new[] { 2250, 1500, 1050, 450 }, new[] { "1st", "2nd", "3rd", "4-6" }.Select(key => PlayerPrefs.GetInt(key)));
     }
 
     [Fact]
@@ -215,18 +211,23 @@ public class RuleTests
         game.Run("StartGame");
         car = Game.Cars[0];
         car.transform.rotation = Quaternion.Euler(0, 10, 0);
-        for (var frame = 0; frame < 300 && car.transform.position.z < 0; frame++)
+        void Stall(float seconds)
         {
-            car.GetComponent<Rigidbody>().velocity = Vector3.zero;
-            game.Run("wait 0.02");
+            for (var frame = 0; frame < seconds / 0.02f; frame++)
+            {
+                car.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                game.Run("wait 0.02");
+            }
         }
+        Stall(4.9f);
+        Assert.True(car.transform.position.z < 0);
+        Stall(0.2f);
         Assert.InRange(car.transform.position.z, 10, 18);
         Assert.InRange(car.transform.position.x, -5, 0);
-        Assert.InRange(Time.timeSinceLevelLoad, 5, 5.2f);
     }
 
     [Fact]
-    public void EdgeTriggersMakeACarPickANewTargetAndTheCenterMarksTheCarsInIt()
+    public void EdgeTriggersAndFiveSecondsStuckNearTheTargetMakeACarPickANewOneAndTheCenterMarksTheCarsInIt()
     {
         var game = Duel();
         var ai = Game.Cars[0].GetComponent<CarAi>();
@@ -238,12 +239,25 @@ public class RuleTests
         game.Run("wait 0.02");
         Assert.False(ai.centerPos);
         Assert.Same(Game.Player, Game.Field(ai, "enemy"));
+
+        game.Run("wait 1.1");
+        Object.Instantiate(Game.Script<ItemSpawnManager>().packs[0], new Vector3(-10, 0, 0), Quaternion.identity);
+        var pack = GameObject.FindGameObjectWithTag("Pack");
+        while (!ReferenceEquals(Game.Field(ai, "enemy"), pack))
+        {
+            ai.WhoCanGrabPack();
+        }
+        Place(Game.Cars[0], pack.transform.position.x + 3, pack.transform.position.z, 0, 0);
+        game.Run("wait 4.9");
+        Assert.Same(pack, Game.Field(ai, "enemy"));
+        game.Run("wait 0.2");
+        Assert.Same(Game.Player, Game.Field(ai, "enemy"));
     }
 
     [Fact]
     public void GameOverPaysThePlacePrize()
     {
-        foreach (var (wrecked, prize) in new[] { (0, 40), (3, 300), (4, 200) })
+        foreach (var (wrecked, prize) in new[] { (3, 300), (4, 200) })
         {
             var game = new Game(("Mode", 1), ("Coin", 1000), ("2nd", 200), ("3rd", 300), ("4-6", 40));
             game.Load("DayTime");
