@@ -141,7 +141,8 @@ public class CarAi : MonoBehaviour
         if (mode == 0)
         {
             // In mode 0 a fast car whose target is behind it (angle over 90°) turns hard at low
-            // throttle; when slow it steers by the side dot product (-1..1).
+            // throttle; otherwise it drives at full throttle and steers by the side dot product
+            // (-1..1).
             if (myRigidbody.velocity.magnitude > 5 && ret > 90)
             {
                 m_targetSteer = -1;
@@ -150,6 +151,7 @@ public class CarAi : MonoBehaviour
             else
             {
                 handbrakeInput = 0;
+                m_targetThrottle = 1;
                 m_targetSteer = sideOfPlayer;
             }
         }
@@ -213,6 +215,11 @@ public class CarAi : MonoBehaviour
             if (dot < 0 && upTime == 0)
             {
                 upTime = Time.time;
+            }
+
+            if (dot >= 0)
+            {
+                upTime = 0;
             }
 
             if (dot < 0 && Time.time - upTime > 5)

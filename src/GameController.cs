@@ -215,8 +215,8 @@ public class GameController : MonoBehaviour
     {
 
         FindCars();
-        // With no tagged enemies left, Win is scheduled half a second later.
-        if (cars.Length == 0)
+        // With no tagged enemies left, Win is scheduled once, half a second later.
+        if (cars.Length == 0 && !IsInvoking("Win"))
         {
             Invoke("Win", .5f);
 
@@ -363,11 +363,15 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The 1-second delay lets the wreck play out before the game-over screen.
+    /// The 1-second delay lets the wreck play out before the game-over screen. CarHealth calls this
+    /// every physics step, and GameOverFinal is scheduled once.
     /// </summary>
     public void GameOver()
     {
-        Invoke("GameOverFinal", 1f);
+        if (!IsInvoking("GameOverFinal"))
+        {
+            Invoke("GameOverFinal", 1f);
+        }
     }
 
     /// <summary>

@@ -336,9 +336,9 @@ public class MenuManager : MonoBehaviour
         PlayerPrefs.SetInt("2nd", secondPos);
         PlayerPrefs.SetInt("3rd", thirdPos);
         PlayerPrefs.SetInt("4-6", elsePos);
-        // Slider values are truncated to int and passed on as the car's stats. ToGameModes calls
-        // ResetToMyCar before this screen, so on that path the values are those of the equipped
-        // parts, not of a preview.
+        // Slider values are truncated to int and passed on as the car's stats. ToGameModes and
+        // LetsBoss call ResetToMyCar first, so the values are those of the equipped parts, not of
+        // a preview.
         PlayerPrefs.SetInt("STRslider", (int)strengthSlider.value);
         PlayerPrefs.SetInt("armorSlider", (int)armorSlider.value);
         PlayerPrefs.SetInt("speedslider", (int)speedSlider.value);
@@ -471,6 +471,8 @@ public class MenuManager : MonoBehaviour
 
     public void LetsBoss()
     {
+        // Drops unbought previews, so Play saves the equipped stats.
+        ResetToMyCar();
         currentMap = Random.Range(0, unlockedMaps);
         // Difficulty 3 is outside the 0..2 range the difficulty arrows cycle through. RewardSystem
         // is not called here, so the boss prizes below are not scaled by difficulty.

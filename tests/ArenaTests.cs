@@ -150,6 +150,21 @@ public class ArenaTests
         game.Run("PackGrounded");
         var pack = GameObject.FindGameObjectWithTag("Pack");
         Assert.Contains(Game.Cars, car => Game.Field(car.GetComponent<CarAi>(), "enemy") == pack);
+
+        // In mode 0 a fast car with the center behind it eases off, and drives on at full
+        // throttle once the center is ahead.
+        game = new Game(("Mode", 0), ("Enemy", 2));
+        game.Load("DayTime");
+        game.Run("StartGame");
+        var boss = Game.Cars[0];
+        foreach (var (z, speed, throttle) in new[] { (10f, 10f, 0.2f), (-10f, 0f, 1f) })
+        {
+            boss.transform.position = Game.Object("Center").transform.position + new Vector3(0, 0, z);
+            boss.transform.rotation = Quaternion.identity;
+            boss.GetComponent<Rigidbody>().velocity = boss.transform.forward * speed;
+            game.Run("wait 0.3");
+            Assert.Equal(throttle, boss.GetComponent<CarAi>().motorInput, 3);
+        }
     }
 
     [Fact]
@@ -188,7 +203,9 @@ public class ArenaTests
     {
         var game = Game.Duel(("Coin", 500), ("1st", 3000), ("Wins", 1));
         Game.Cars[0].GetComponent<CarHealth>().carHealth = 0;
-        game.Run("wait 1");
+        game.Run("wait 0.04");
+        // A long frame on a slow device runs many physics steps before the due calls.
+        World.Frame(1);
         Assert.True(Game.Shown("winPanel"));
         Assert.False(Game.Shown("gamePanel"));
         Assert.Equal(0, Time.timeScale);
@@ -219,7 +236,8 @@ public class ArenaTests
         health.carHealth = 0;
         Assert.Contains("created Explosion(Clone)", game.Run("wait 0.04"));
         Assert.False(Game.Shown("lastChancePanel"));
-        game.Run("wait 1.1");
+        // One long frame, as on a slow device.
+        World.Frame(1.1f);
         Assert.True(Game.Shown("gameOverPanel"));
         Assert.Equal(140, Game.Coins);
         Assert.Equal("40", Game.Text("posRewSText"));

@@ -202,7 +202,8 @@ public class MenuTests
         var game = new Game(("Wins", 4));
         game.Load("Menu");
         Assert.True(Game.Object("bossButton").GetComponent<Button>().interactable);
-        game.Run("ToUpgradeBeforeBoss", "LetsBoss");
+        game.Run("ToUpgradeBeforeBoss", "UpgradeTools 3", "NextTool", "LetsBoss");
+        Assert.Equal(0, PlayerPrefs.GetInt("armorSlider"));
         Assert.Equal(1, PlayerPrefs.GetInt("Wins"));
         Assert.Equal(2, PlayerPrefs.GetInt("Enemy"));
         Assert.Equal(0, PlayerPrefs.GetInt("Mode"));

@@ -194,6 +194,8 @@ namespace UnityEngine
         /// Calls the named method after that much game time, unless the object is gone by then.
         /// </summary>
         public void Invoke(string methodName, float time) => World.Invoke(this, methodName, time);
+
+        public bool IsInvoking(string methodName) => World.IsInvoking(this, methodName);
     }
 
     public class Transform : Component

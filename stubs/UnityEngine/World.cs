@@ -210,6 +210,9 @@ namespace UnityEngine
             invokes.Add((owner, method, Time.now + delay));
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
+            invokes.Any(i => i.owner == owner && i.method == method);
+
         internal static void Destroy(Object target, float delay)
         {
             if (target is not null)
